@@ -37,7 +37,7 @@ public class FIGHT1 : MonoBehaviour
     public int kAtk;            // Attack power
     public int kDef;            // Defense value
     /// <summary>
-    /// Not read anywhere in this class; the boss never rolls against it.
+    /// The boss must roll above this to hit.
     /// </summary>
     public int kDodge;          // Dodge chance value (out of 100)
     /// <summary>
@@ -177,9 +177,8 @@ public class FIGHT1 : MonoBehaviour
     // Method to use Attack potion
     void UseAtkPotion()
     {
-        // The stat goes up by 100 while the message says 10.
         kAtk += 100; // Example attack boost value
-        txtAction.text = "Pedro uses an Attack potion and gains 10 attack.";
+        txtAction.text = "Pedro uses an Attack potion and gains 100 attack.";
         txtReaction.text = "Pedro's Current Attack is " + kAtk.ToString();
         btnAtkPotion.gameObject.SetActive(false); // Disable after use
 
@@ -199,8 +198,8 @@ public class FIGHT1 : MonoBehaviour
     // Method to handle special skill usage
     void UseSpecialSkill()
     {
-        // Only works after more than 10 turns. It does not count a turn or schedule the boss's
-        // move, so the boss does not answer this action.
+        // Only works after more than 10 turns. It does not count a turn, but the boss still
+        // answers it.
         if (turnCount > 10 && !specialSkillUsed)
         {
             specialSkillUsed = true;
@@ -211,6 +210,7 @@ public class FIGHT1 : MonoBehaviour
             txtReaction.text = "Big Black Dude's HP is " + dHP.ToString();
             UpdateButtonsInteractable(false);
             UpdateHPIndicators();
+            Invoke("DragonAction", 5f);
         }
     }
 
@@ -333,8 +333,8 @@ public class FIGHT1 : MonoBehaviour
         // runs.
         if (dHP > 0)
         {
-            // Calculate dodge chance for Dragon
-            if (Random.Range(1, 100) > dDodge)
+            // Calculate dodge chance for Pedro
+            if (Random.Range(1, 100) > kDodge)
             {
                 // The roll is 1 to 99. With dSkill 50: 51-99 is the basic attack, 21-50 the
                 // tripled hit, 1-20 the instant kill.

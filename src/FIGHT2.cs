@@ -163,7 +163,7 @@ public class FIGHT2 : MonoBehaviour
     {
         // The stat goes up by 100 while the message says 10.
         kAtk += 100; // Example attack boost value
-        txtAction.text = "Pedro uses an Attack potion and gains 10 attack.";
+        txtAction.text = "Pedro uses an Attack potion and gains 100 attack.";
         txtReaction.text = "Pedro's Current Attack is " + kAtk.ToString();
         btnAtkPotion.gameObject.SetActive(false); // Disable after use
 
@@ -183,8 +183,8 @@ public class FIGHT2 : MonoBehaviour
     // Method to handle special skill usage
     void UseSpecialSkill()
     {
-        // Only works after more than 10 turns. It does not count a turn or schedule the boss's
-        // move.
+        // Only works after more than 10 turns. It does not count a turn, but the boss still
+        // answers it.
         if (turnCount > 10 && !specialSkillUsed)
         {
             specialSkillUsed = true;
@@ -193,6 +193,7 @@ public class FIGHT2 : MonoBehaviour
             txtReaction.text = "Hitman 's HP is " + dHP.ToString();
             UpdateButtonsInteractable(false);
             UpdateHPIndicators();
+            Invoke("DragonAction", 5f);
         }
     }
 
@@ -308,8 +309,8 @@ public class FIGHT2 : MonoBehaviour
         // runs.
         if (dHP > 0)
         {
-            // Calculate dodge chance for Dragon
-            if (Random.Range(1, 100) > dDodge)
+            // Calculate dodge chance for Pedro
+            if (Random.Range(1, 100) > kDodge)
             {
                 // With dSkill 50: 51-99 is the basic attack, 21-50 the tripled hit, 1-20 the
                 // instant kill.

@@ -169,8 +169,8 @@ public class FIGHT3 : MonoBehaviour
         SkipTurn();
     }
     /// <summary>
-    /// Works only after more than 10 turns and once per fight. It spends no turn and schedules no
-    /// boss reply, so the action buttons stay locked unless a DragonAction is already pending.
+    /// Works only after more than 10 turns and once per fight. It spends no turn, and the boss
+    /// replies as after any other action.
     /// </summary>
     private void UseSpecialSkill()
     {
@@ -185,6 +185,7 @@ public class FIGHT3 : MonoBehaviour
             txtReaction.text = "Harpy's HP is " + dHP + "\nPedro's HP is now 1.";
             UpdateButtonsInteractable(false);
             UpdateHPIndicators();
+            Invoke(nameof(DragonAction), 2f);
         }
     }
 
@@ -318,8 +319,8 @@ public class FIGHT3 : MonoBehaviour
             txtEnemy.gameObject.SetActive(true);
         }
          // The boss hit roll uses Random.Range(1, 101), 1 to 100, a different range from the hero
-         // roll, and it is checked against the boss's own dDodge.
-         if (Random.Range(1, 101) > dDodge)
+         // roll, and it is checked against the hero's kDodge.
+         if (Random.Range(1, 101) > kDodge)
          {
              int DragonActChance = Random.Range(1, 101);
              // Action roll out of 100: 1-50 claws, 51-80 fire, 81-90 water, 91-95 heal, the rest
@@ -327,9 +328,9 @@ public class FIGHT3 : MonoBehaviour
              if (DragonActChance <= 50)
              {
                  int NormalAtk = dAtk;
-                 // The claws hit twice, but the message shows the damage of a single hit.
+                 // The claws hit twice.
                  kHP -= NormalAtk * 2;
-                 txtAction.text = "Harpy consecutively attacks Pedro with its claws, dealing " + NormalAtk + " damage.";
+                 txtAction.text = "Harpy consecutively attacks Pedro with its claws, dealing " + NormalAtk * 2 + " damage.";
                  txtReaction.text = "Pedro's Current HP is " + kHP;
              }
              else if (DragonActChance <= 80 && CanUseMagic())

@@ -87,8 +87,7 @@ public class FIGHT4 : MonoBehaviour
     }
     private void UseMagicSkill(string magic)
     {
-        // Every spell checks only kMP >= 1, but Water costs 3. Casting Water with 1 or 2 MP drives
-        // MP negative, and later casts are then refused.
+        // Fire and Grass cost 1 MP, Water costs 3.
         if (magic == "Fire" && kMP >= 1)
         {
             dHP -= 500;
@@ -103,7 +102,7 @@ public class FIGHT4 : MonoBehaviour
             txtAction.text = "Pedro casts Grass magic and recovers 500 HP.";
             txtReaction.text = "Pedro's Current HP is " + kHP;
         }
-        else if (magic == "Water" && kMP >= 1)
+        else if (magic == "Water" && kMP >= 3)
         {
             kDef += 100;
             kMP -= 3;
@@ -162,8 +161,8 @@ public class FIGHT4 : MonoBehaviour
         SkipTurn();
     }
     /// <summary>
-    /// Once per fight and only after turn 10. It costs no turn and does not call DragonAction, and
-    /// it sets the hero's HP to exactly 1.
+    /// Once per fight and only after turn 10. It costs no turn, the boss still replies, and it sets
+    /// the hero's HP to exactly 1.
     /// </summary>
     private void UseSpecialSkill()
     {
@@ -176,6 +175,7 @@ public class FIGHT4 : MonoBehaviour
             txtReaction.text = "Dragonoid HP is " + dHP + "\nPedro's HP is now 1.";
             UpdateButtonsInteractable(false);
             UpdateHPIndicators();
+            Invoke(nameof(DragonAction), 2f);
         }
     }
 
@@ -276,9 +276,9 @@ public class FIGHT4 : MonoBehaviour
         }
         return damage - dDef;
      }
-     private bool CanUseMagic() 
+     private bool CanUseMagic(int cost = 1) 
      {
-        return dMP > 0;
+        return dMP >= cost;
      }
      /// <summary>
      /// Runs two seconds after each player turn. It checks for a win first so a defeated boss does
@@ -303,16 +303,16 @@ public class FIGHT4 : MonoBehaviour
             txtEnemy.text = "Dragonoid feels intense heat because of his sex drive, improving his senses to its maximum capacity.";
             txtEnemy.gameObject.SetActive(true);
         }
-         if (Random.Range(1, 101) > dDodge)
+         if (Random.Range(1, 101) > kDodge)
          {
              int DragonActChance = Random.Range(1, 101);
              // Out of 100: 1-50 double claw, 51-80 Black (1 MP), 81-90 Blaze (2 MP), 91-95 heal
-             // 600 (2 MP), the rest Outrage. Without MP every roll above 50 becomes Outrage.
+             // 600 (2 MP), the rest Outrage. Without the MP a roll above 50 becomes Outrage.
              if (DragonActChance <= 50)
              {
                  int NormalAtk = dAtk;
                  kHP -= NormalAtk * 2;
-                 txtAction.text = "Dragonoid consecutively attacks Pedro with its claws, dealing " + NormalAtk + " damage.";
+                 txtAction.text = "Dragonoid consecutively attacks Pedro with its claws, dealing " + NormalAtk * 2 + " damage.";
                  txtReaction.text = "Pedro's Current HP is " + kHP;
              }
              else if (DragonActChance <= 80 && CanUseMagic())
@@ -323,16 +323,15 @@ public class FIGHT4 : MonoBehaviour
                  txtReaction.text = "Pedro's Current HP is " + kHP;
                  dMP -= 1;
              }
-             else if (DragonActChance <= 90 && CanUseMagic())
+             else if (DragonActChance <= 90 && CanUseMagic(2))
              {
                  int fireDamage = 400;
                  kHP -= fireDamage;
                  txtAction.text = "Dragonoid casts Blaze Fire magic, dealing " + fireDamage + " damage to Pedro.";
                  txtReaction.text = "Pedro's Current HP is " + kHP;
-                 // Costs 2 MP after only checking dMP > 0, so 1 MP left goes to -1.
                  dMP -= 2;
              }
-             else if (DragonActChance <= 95 && CanUseMagic())
+             else if (DragonActChance <= 95 && CanUseMagic(2))
              {
                  int healthgain = 600;
                  dHP += healthgain;

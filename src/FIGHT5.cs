@@ -181,6 +181,7 @@ public class FIGHT5 : MonoBehaviour
             txtReaction.text = "Boarman HP is " + dHP;
             UpdateButtonsInteractable(false);
             UpdateHPIndicators();
+            Invoke("DragonAction", 5f);
         }
     }
 
@@ -285,7 +286,7 @@ public class FIGHT5 : MonoBehaviour
         // The win check happens before the enemy acts, so a killing blow is never answered.
         if (dHP <= 0)
         {
-            txtAction.text = "Big Black Dude is defeated.";
+            txtAction.text = "Boarman is defeated.";
             txtReaction.text = "Pedro won";
             btnNextScene.gameObject.SetActive(true);
             UpdateButtonsInteractable(false);
@@ -294,7 +295,7 @@ public class FIGHT5 : MonoBehaviour
         {
             if (dHP > 0)
             {
-                if (Random.Range(1, 100) > dDodge)
+                if (Random.Range(1, 100) > kDodge)
                 {
                     int d = Random.Range(1, 100);
 
@@ -307,26 +308,26 @@ public class FIGHT5 : MonoBehaviour
                         // adds 100, this line raises kHP instead of lowering it.
                         int dmg = dAtk - kDef;
                         kHP -= dmg;
-                        txtAction.text = "Big Black Dude uses his basic attack dealing " + dmg + " damage.";
+                        txtAction.text = "Boarman uses his basic attack dealing " + dmg + " damage.";
                         txtReaction.text = "Pedro's Current HP is " + kHP;
                     }
                     else if (d > dSkill - 30)
                     {
                         int dmg = dAtk - kDef;
                         kHP -= dmg * 3;
-                        txtAction.text = "Big Black Dude uses both hands, dealing a critical " + (dmg * 3) + " damage!";
+                        txtAction.text = "Boarman uses both hands, dealing a critical " + (dmg * 3) + " damage!";
                         txtReaction.text = "Pedro's Current HP is " + kHP;
                     }
                     else
                     {
                         kHP = 0;
-                        txtAction.text = "Big Black Dude swings with his FULL FORCE.";
+                        txtAction.text = "Boarman swings with his FULL FORCE.";
                         txtReaction.text = "Pedro is dead. Current HP is " + kHP;
                     }
                 }
                 else
                 {
-                    txtAction.text = "Big Black Dude misses his attack.";
+                    txtAction.text = "Boarman misses his attack.";
                     txtReaction.text = "Pedro's HP is " + kHP;
                 }
 

@@ -189,6 +189,7 @@ public class FIGHT6 : MonoBehaviour
             txtReaction.text = "Caco Demon's HP is " + dHP + "\nPedro's HP is now 1.";
             UpdateButtonsInteractable(false);
             UpdateHPIndicators();
+            Invoke("DragonAction", 2f);
         }
     }
 
@@ -328,7 +329,7 @@ public class FIGHT6 : MonoBehaviour
                 txtEnemy.gameObject.SetActive(true);
             }
 
-            if (Random.Range(1, 101) > dDodge)
+            if (Random.Range(1, 101) > kDodge)
             {
 
                 // Roll 1 to 100. 1-50 is claws, 51-80 fire, 81-90 water and 91-95 grass. The magic
@@ -338,9 +339,9 @@ public class FIGHT6 : MonoBehaviour
                 if (randomAction <= 50) // 50% chance for normal attack
                 {
                     int attackDamage = dAtk;
-                    // Pedro takes twice dAtk, while the message shows the single value.
+                    // Pedro takes twice dAtk.
                     kHP -= attackDamage * 2;
-                    txtAction.text = "Caco Demon's consecutively attacks Pedro with its claws, dealing " + attackDamage + " damage.";
+                    txtAction.text = "Caco Demon's consecutively attacks Pedro with its claws, dealing " + attackDamage * 2 + " damage.";
                     txtReaction.text = "Pedro's Current HP is " + kHP;
                 }
                 else if (randomAction <= 80 && CanUseMagic()) // Fire magic

@@ -70,6 +70,7 @@ public class TurnedBasedCombat : MonoBehaviour
         btnHpPotion.onClick.AddListener(() => UseHpPotion());
         btnMpPotion.onClick.AddListener(() => UseMpPotion());
         btnAtkPotion.onClick.AddListener(() => UseAtkPotion());
+        btnSmokeBomb.onClick.AddListener(() => UseSmokeBomb());
         btnSpecialSkill.onClick.AddListener(() => UseSpecialSkill());
 
         btnFireMagic.onClick.AddListener(() => UseMagicSkill("Fire")); // Fire Magic
@@ -163,7 +164,7 @@ public class TurnedBasedCombat : MonoBehaviour
     private void UseAtkPotion()
     {
         kAtk += 100;
-        txtAction.text = "Ice King uses an Attack potion and gains 10 attack.";
+        txtAction.text = "Ice King uses an Attack potion and gains 100 attack.";
         txtReaction.text = "Ice King's Current Attack is " + kAtk.ToString();
         btnAtkPotion.gameObject.SetActive(false); // One-time use
         SkipTurn();
@@ -179,8 +180,8 @@ public class TurnedBasedCombat : MonoBehaviour
 
     private void UseSpecialSkill()
     {
-        // Needs more than 10 turns and works once. Unlike the other actions, it neither counts a
-        // turn nor schedules the enemy.
+        // Needs more than 10 turns and works once. Unlike the other actions, it does not count a
+        // turn, but the enemy still replies.
         if (turnCount > 10 && !specialSkillUsed)
         {
             specialSkillUsed = true;
@@ -190,6 +191,7 @@ public class TurnedBasedCombat : MonoBehaviour
             txtReaction.text = "Lich King's HP is " + dHP.ToString();
             UpdateButtonsInteractable(false);
             UpdateHPIndicators();
+            Invoke("DragonAction", 2);
         }
     }
 
@@ -208,7 +210,7 @@ public class TurnedBasedCombat : MonoBehaviour
 
         if (turnCount <= 10)
         {
-            txtTurns.text = "Pedro's energy is piling up.... \nTurns taken: " + turnCount.ToString();
+            txtTurns.text = "Ice King's energy is piling up.... \nTurns taken: " + turnCount.ToString();
         }
         else if (turnCount > 10 && !specialSkillUsed)
         {
