@@ -27,7 +27,11 @@ static class Playing
     }
 
     /// <summary>A fight class's stat, for the tests that run over several fight classes.</summary>
-    public static int Stat(string fight, string name) => (int)Find<MonoBehaviour>(fight).GetType().GetField(name).GetValue(Find<MonoBehaviour>(fight));
+    public static int Stat(string fight, string name)
+    {
+        var behaviour = Find<MonoBehaviour>(fight);
+        return (int)behaviour.GetType().GetField(name).GetValue(behaviour);
+    }
 
     public static void SetStats(string fight, params (string name, int value)[] stats)
     {
