@@ -81,7 +81,10 @@ public static class Host
         Engine.Release(arrow);
     }
 
-    /// <summary>The scene's name, every active Text and Button, the player's tile and the camera's size.</summary>
+    /// <summary>
+    /// The scene's name, every active Text and Button, the player's tile, the camera's size and each RawImage's
+    /// offset.
+    /// </summary>
     public static void Show()
     {
         Console.WriteLine($"== {SceneManager.GetActiveScene().name}");
@@ -91,5 +94,7 @@ public static class Host
         foreach (var player in UnityEngine.Object.FindObjectsOfType<PlayerController>())
             Console.WriteLine($"player at ({player.transform.position.x}, {player.transform.position.y})");
         foreach (var camera in UnityEngine.Object.FindObjectsOfType<Camera>()) Console.WriteLine($"camera size {camera.orthographicSize}");
+        foreach (var image in UnityEngine.Object.FindObjectsOfType<RawImage>())
+            Console.WriteLine($"{image.gameObject.name} offset ({image.uvRect.position.x:0.####}, {image.uvRect.position.y:0.####})");
     }
 }

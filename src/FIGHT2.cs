@@ -161,7 +161,6 @@ public class FIGHT2 : MonoBehaviour
     // Method to use Attack potion
     void UseAtkPotion()
     {
-        // The stat goes up by 100 while the message says 10.
         kAtk += 100; // Example attack boost value
         txtAction.text = "Pedro uses an Attack potion and gains 100 attack.";
         txtReaction.text = "Pedro's Current Attack is " + kAtk.ToString();
