@@ -222,8 +222,12 @@ public class FIGHT1 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         if (turnCount <= 10)
         {
@@ -245,8 +249,12 @@ public class FIGHT1 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         // Calculate damage based on selected weapon
         if (Random.Range(1, 100) > dDodge)
@@ -264,10 +272,9 @@ public class FIGHT1 : MonoBehaviour
             }
             else
             {
-                // Defense is subtracted a second time here, since CalculateWeaponDamage already
-                // removed it. Example: kAtk 50 with Sword and dDef 10 gives (45*3)-10 = 125.
-                damage = (damage * 3) - dDef;
-                // If defense is larger than the attack, the damage is negative and heals the boss.
+                // CalculateWeaponDamage already removed the defense. Example: kAtk 50 with Sword
+                // and dDef 10 gives 45*3 = 135.
+                damage = damage * 3;
                 dHP -= damage;
                 txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + damage.ToString() + " damage.";
                 txtReaction.text = "Big Black Dude's HP is " + dHP.ToString();
@@ -293,7 +300,7 @@ public class FIGHT1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Example: kAtk 20 with Spear and dDef 10 gives 20+4-10 = 14. This can be negative.
+    /// Example: kAtk 20 with Spear and dDef 10 gives 20+4-10 = 14. It never goes below 0.
     /// </summary>
     int CalculateWeaponDamage()
     {
@@ -313,7 +320,7 @@ public class FIGHT1 : MonoBehaviour
         }
 
         // Defense is subtracted once here, for both normal and crit hits.
-        return damage - dDef;
+        return Mathf.Max(damage - dDef, 0);
     }
 
     // Dragon's action method (AI's attack)
@@ -342,16 +349,15 @@ public class FIGHT1 : MonoBehaviour
                 
                 if (randomEnemyMove > dSkill)
                 {
-                    // If kDef is larger than dAtk, which Water magic can cause, damage is negative
-                    // and heals the player.
-                    int damage = dAtk - kDef; // Dragon's attack power reduced by player's defense
+                    // If kDef is larger than dAtk, which Water magic can cause, damage is 0.
+                    int damage = Mathf.Max(dAtk - kDef, 0); // Dragon's attack power reduced by player's defense
                     kHP -= damage;
                     txtAction.text = "Big Black Dude uses his basic attack dealing " + damage.ToString() + " damage.";
                     txtReaction.text = "Pedro's Current HP is " + kHP.ToString();
                 }
                 else if (randomEnemyMove > (dSkill - 30))
                 {
-                    int damage = (dAtk - kDef); // Dragon's attack power reduced by player's defense
+                    int damage = Mathf.Max(dAtk - kDef, 0); // Dragon's attack power reduced by player's defense
                     // Example: dAtk 40 and kDef 10 give 30*3 = 90 damage.
                     kHP -= (damage * 3); 
                     txtAction.text = "Big Black Dude uses both hands, dealing a critical " + (damage * 3).ToString() + " damage!";
@@ -405,7 +411,11 @@ public class FIGHT1 : MonoBehaviour
     {
         btnAction.interactable = interactable;
         btnHpPotion.interactable = interactable;
+        btnMpPotion.interactable = interactable;
         btnAtkPotion.interactable = interactable;
+        btnFireMagic.interactable = interactable;
+        btnGrassMagic.interactable = interactable;
+        btnWaterMagic.interactable = interactable;
         // Allowed after 5 turns here, but the button stays hidden until more than 10 turns and
         // UseSpecialSkill refuses earlier.
         btnSpecialSkill.interactable = interactable && !specialSkillUsed && turnCount > 5; // Example: Enable special skill after turn 5

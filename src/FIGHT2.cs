@@ -202,8 +202,12 @@ public class FIGHT2 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         if (turnCount <= 10)
         {
@@ -224,8 +228,12 @@ public class FIGHT2 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         // Calculate damage based on selected weapon
         if (Random.Range(1, 100) > dDodge)
@@ -243,9 +251,9 @@ public class FIGHT2 : MonoBehaviour
             }
             else
             {
-                // Defense is subtracted a second time here. Example: kAtk 50 with Sword and dDef
-                // 10 gives (45*3)-10 = 125.
-                damage = (damage * 3) - dDef;
+                // Defense was subtracted once already. Example: kAtk 50 with Sword and dDef 10
+                // gives 45*3 = 135.
+                damage = damage * 3;
                 dHP -= damage;
                 txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + damage.ToString() + " damage.";
                 txtReaction.text = "Hitman 's HP is " + dHP.ToString();
@@ -287,8 +295,8 @@ public class FIGHT2 : MonoBehaviour
                 break;
         }
 
-        // Example: kAtk 20 with Bow and dDef 10 gives 13. This can go negative and heal the boss.
-        return damage - dDef;
+        // Example: kAtk 20 with Bow and dDef 10 gives 13. It never goes below 0.
+        return Mathf.Max(damage - dDef, 0);
     }
 
     // Dragon's action method (AI's attack)
@@ -317,15 +325,15 @@ public class FIGHT2 : MonoBehaviour
                 
                 if (randomEnemyMove > dSkill)
                 {
-                    // If kDef is larger than dAtk, damage is negative and heals the player.
-                    int damage = dAtk - kDef; // Dragon's attack power reduced by player's defense
+                    // If kDef is larger than dAtk, damage is 0.
+                    int damage = Mathf.Max(dAtk - kDef, 0); // Dragon's attack power reduced by player's defense
                     kHP -= damage;
                     txtAction.text = "Hitman  uses his basic attack dealing " + damage.ToString() + " damage.";
                     txtReaction.text = "Pedro's Current HP is " + kHP.ToString();
                 }
                 else if (randomEnemyMove > (dSkill - 30))
                 {
-                    int damage = (dAtk - kDef); // Dragon's attack power reduced by player's defense
+                    int damage = Mathf.Max(dAtk - kDef, 0); // Dragon's attack power reduced by player's defense
                     // Example: dAtk 40 and kDef 10 give 90 damage.
                     kHP -= (damage * 3); 
                     txtAction.text = "Hitman  uses both hands, dealing a critical " + (damage * 3).ToString() + " damage!";
@@ -378,7 +386,11 @@ public class FIGHT2 : MonoBehaviour
     {
         btnAction.interactable = interactable;
         btnHpPotion.interactable = interactable;
+        btnMpPotion.interactable = interactable;
         btnAtkPotion.interactable = interactable;
+        btnFireMagic.interactable = interactable;
+        btnGrassMagic.interactable = interactable;
+        btnWaterMagic.interactable = interactable;
         // Allowed after 5 turns here, but the button stays hidden until more than 10 turns.
         btnSpecialSkill.interactable = interactable && !specialSkillUsed && turnCount > 5; // Example: Enable special skill after turn 5
     }

@@ -121,8 +121,7 @@ public class FIGHT3 : MonoBehaviour
             txtReaction.text = "Pedro's MP is " + kMP;
         }
 
-        // Locks the action and potion buttons until DragonAction runs. The magic and MP potion
-        // buttons are never locked by this.
+        // Locks the action, potion and magic buttons until DragonAction runs.
         UpdateButtonsInteractable(false);
         UpdateHPIndicators();
         UpdateMPIndicators();
@@ -198,8 +197,12 @@ public class FIGHT3 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
         // After turn 10 the turn text stops updating and only reveals the finishing move button.
         if (turnCount <= 10)
         {
@@ -222,8 +225,12 @@ public class FIGHT3 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
         txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
 
         // Dodge roll: Random.Range(1, 100) gives 1 to 99, so dDodge 20 lets about 79 of 99 rolls
@@ -247,10 +254,9 @@ public class FIGHT3 : MonoBehaviour
 
             else
             {
-                // A critical triples the damage, which already has defense subtracted, then
-                // subtracts defense again. For example, kAtk 100 with a Bow, dDef 50:
-                // (100+206-50)*3-50 = 718.
-                weaponDamage = weaponDamage * 3 - dDef;
+                // A critical triples the damage, which already has defense subtracted. For
+                // example, kAtk 100 with a Bow, dDef 50: (100+206-50)*3 = 768.
+                weaponDamage = weaponDamage * 3;
                 dHP -= weaponDamage;
                 txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + weaponDamage + " damage.";
                 txtReaction.text = "Harpy's HP is " + dHP;
@@ -271,8 +277,8 @@ public class FIGHT3 : MonoBehaviour
      }
      /// <summary>
      /// Damage is kAtk plus a weapon bonus, minus the boss defense. For example, kAtk 100 with
-     /// Excalibur and dDef 50 gives 550. An unmatched name adds no bonus, and a high dDef can make
-     /// the result negative, which heals the boss.
+     /// Excalibur and dDef 50 gives 550. An unmatched name adds no bonus, and a high dDef takes the
+     /// result to 0 at the least.
      /// </summary>
      private int CalculateWeaponDamage()
      {
@@ -289,7 +295,7 @@ public class FIGHT3 : MonoBehaviour
                 damage += 500;
                 break;
         }
-        return damage - dDef;
+        return Mathf.Max(damage - dDef, 0);
      }
      private bool CanUseMagic() 
      {
@@ -327,8 +333,8 @@ public class FIGHT3 : MonoBehaviour
              // Eternal Sleep. With no MP, every roll above 50 falls to Eternal Sleep.
              if (DragonActChance <= 50)
              {
-                 int NormalAtk = dAtk;
-                 // The claws hit twice.
+                 int NormalAtk = Mathf.Max(dAtk - kDef, 0);
+                 // The claws hit twice, each lowered by the hero's defense.
                  kHP -= NormalAtk * 2;
                  txtAction.text = "Harpy consecutively attacks Pedro with its claws, dealing " + NormalAtk * 2 + " damage.";
                  txtReaction.text = "Pedro's Current HP is " + kHP;
@@ -393,7 +399,11 @@ public class FIGHT3 : MonoBehaviour
     {
         btnAction.interactable = interactable;
         btnHpPotion.interactable = interactable;
+        btnMpPotion.interactable = interactable;
         btnAtkPotion.interactable = interactable;
+        btnFireMagic.interactable = interactable;
+        btnGrassMagic.interactable = interactable;
+        btnWaterMagic.interactable = interactable;
         // The finishing move button becomes clickable after turn 5, but UseSpecialSkill still
         // ignores clicks until after turn 10.
         btnSpecialSkill.interactable = interactable && !specialSkillUsed && turnCount > 5;

@@ -115,7 +115,7 @@ public class FIGHT4 : MonoBehaviour
             txtReaction.text = "Pedro's MP is " + kMP;
         }
 
-        // Locks attack and potions until the boss replies. The magic buttons stay clickable.
+        // Locks attack, potions and magic until the boss replies.
         UpdateButtonsInteractable(false);
         UpdateHPIndicators();
         UpdateMPIndicators();
@@ -188,8 +188,12 @@ public class FIGHT4 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
         // After turn 10 the turn label freezes and the finishing move button is shown instead.
         if (turnCount <= 10)
         {
@@ -211,8 +215,12 @@ public class FIGHT4 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
         txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
 
         // Hit roll of 1 to 99 against dDodge. For example, dDodge 30 gives 69 hits in 99.
@@ -233,10 +241,9 @@ public class FIGHT4 : MonoBehaviour
 
             else
             {
-                // A critical triples damage that already has defense subtracted, then subtracts
-                // defense again. For example, kAtk 100 with Excalibur, dDef 100:
-                // (100+800-100)*3-100 = 2300.
-                weaponDamage = weaponDamage * 3 - dDef;
+                // A critical triples damage that already has defense subtracted. For example,
+                // kAtk 100 with Excalibur, dDef 100: (100+800-100)*3 = 2400.
+                weaponDamage = weaponDamage * 3;
                 dHP -= weaponDamage;
                 txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + weaponDamage + " damage.";
                 txtReaction.text = "Dragonoid HP is " + dHP;
@@ -257,7 +264,7 @@ public class FIGHT4 : MonoBehaviour
      }
      /// <summary>
      /// kAtk plus the weapon bonus, minus dDef. For example, kAtk 100 with a Spear and dDef 100
-     /// gives 306. An unknown weapon name gets no bonus.
+     /// gives 306, and never less than 0. An unknown weapon name gets no bonus.
      /// </summary>
      private int CalculateWeaponDamage()
      {
@@ -274,7 +281,7 @@ public class FIGHT4 : MonoBehaviour
                 damage += 800;
                 break;
         }
-        return damage - dDef;
+        return Mathf.Max(damage - dDef, 0);
      }
      private bool CanUseMagic(int cost = 1) 
      {
@@ -310,7 +317,7 @@ public class FIGHT4 : MonoBehaviour
              // 600 (2 MP), the rest Outrage. Without the MP a roll above 50 becomes Outrage.
              if (DragonActChance <= 50)
              {
-                 int NormalAtk = dAtk;
+                 int NormalAtk = Mathf.Max(dAtk - kDef, 0);
                  kHP -= NormalAtk * 2;
                  txtAction.text = "Dragonoid consecutively attacks Pedro with its claws, dealing " + NormalAtk * 2 + " damage.";
                  txtReaction.text = "Pedro's Current HP is " + kHP;
@@ -376,7 +383,11 @@ public class FIGHT4 : MonoBehaviour
     {
         btnAction.interactable = interactable;
         btnHpPotion.interactable = interactable;
+        btnMpPotion.interactable = interactable;
         btnAtkPotion.interactable = interactable;
+        btnFireMagic.interactable = interactable;
+        btnGrassMagic.interactable = interactable;
+        btnWaterMagic.interactable = interactable;
         // Clickable after turn 5, but UseSpecialSkill acts only after turn 10.
         btnSpecialSkill.interactable = interactable && !specialSkillUsed && turnCount > 5;
     }

@@ -194,8 +194,12 @@ public class FIGHT5 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
 
         if (turnCount <= 10)
@@ -215,8 +219,12 @@ public class FIGHT5 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         if (Random.Range(1, 100) > dDodge)
         {
@@ -231,10 +239,9 @@ public class FIGHT5 : MonoBehaviour
             }
             else
             {
-                // Triples a value that already had dDef removed, then removes dDef again. For
-                // example, kAtk 100 with Spear and dDef 20 gives 134, and the crit gives 134*3-20
-                // = 382.
-                weaponBonus = weaponBonus * 3 - dDef;
+                // Triples a value that already had dDef removed. For example, kAtk 100 with Spear
+                // and dDef 20 gives 134, and the crit gives 134*3 = 402.
+                weaponBonus = weaponBonus * 3;
                 dHP -= weaponBonus;
                 txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + weaponBonus + " damage.";
                 txtReaction.text = "Boarman HP is " + dHP;
@@ -260,7 +267,8 @@ public class FIGHT5 : MonoBehaviour
     }
 
     /// <summary>
-    /// Flat bonus per weapon name. Bow and Spear differ by 1, and any other name adds nothing.
+    /// Flat bonus per weapon name, minus dDef, never below 0. Bow and Spear differ by 1, and any
+    /// other name adds nothing.
     /// </summary>
     int CalculateWeaponDamage()
     {
@@ -279,7 +287,7 @@ public class FIGHT5 : MonoBehaviour
                 break;
         }
 
-        return weaponBonus - dDef;
+        return Mathf.Max(weaponBonus - dDef, 0);
     }
     void DragonAction()
     {
@@ -304,16 +312,15 @@ public class FIGHT5 : MonoBehaviour
                     // 40, that gives 41-99 basic, 11-40 triple and 1-10 kill.
                     if (d > dSkill)
                     {
-                        // dmg has no floor. Once kDef exceeds dAtk, for example after Water magic
-                        // adds 100, this line raises kHP instead of lowering it.
-                        int dmg = dAtk - kDef;
+                        // Once kDef exceeds dAtk, for example after Water magic adds 100, dmg is 0.
+                        int dmg = Mathf.Max(dAtk - kDef, 0);
                         kHP -= dmg;
                         txtAction.text = "Boarman uses his basic attack dealing " + dmg + " damage.";
                         txtReaction.text = "Pedro's Current HP is " + kHP;
                     }
                     else if (d > dSkill - 30)
                     {
-                        int dmg = dAtk - kDef;
+                        int dmg = Mathf.Max(dAtk - kDef, 0);
                         kHP -= dmg * 3;
                         txtAction.text = "Boarman uses both hands, dealing a critical " + (dmg * 3) + " damage!";
                         txtReaction.text = "Pedro's Current HP is " + kHP;
@@ -361,7 +368,11 @@ public class FIGHT5 : MonoBehaviour
     {
         btnAction.interactable = interactable;
         btnHpPotion.interactable = interactable;
+        btnMpPotion.interactable = interactable;
         btnAtkPotion.interactable = interactable;
+        btnFireMagic.interactable = interactable;
+        btnGrassMagic.interactable = interactable;
+        btnWaterMagic.interactable = interactable;
         // Interactable after turn 5, though UseSpecialSkill only acts after turn 10.
         btnSpecialSkill.interactable = interactable && !specialSkillUsed && turnCount > 5;
 

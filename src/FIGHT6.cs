@@ -126,8 +126,7 @@ public class FIGHT6 : MonoBehaviour
             txtReaction.text = "Pedro's MP is " + kMP;
         }
 
-        // The magic buttons are not covered by UpdateButtonsInteractable and stay clickable during
-        // the enemy delay.
+        // Locks the action, potion and magic buttons during the enemy delay.
         UpdateButtonsInteractable(false);
         UpdateHPIndicators();
         UpdateMPIndicators();
@@ -202,8 +201,12 @@ public class FIGHT6 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         // Turns 1 to 10 only update the counter text. From turn 11 on, the special button is
         // revealed until it has been used.
@@ -228,8 +231,12 @@ public class FIGHT6 : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         txtTurns.text = "Pedro's energy is piling up....Turns taken: " + turnCount;
 
@@ -250,10 +257,10 @@ public class FIGHT6 : MonoBehaviour
             }
             else
             {
-                // weaponBonus already has dDef subtracted once, so the crit subtracts it again
-                // after tripling. For example, kAtk 100 with Bow and dDef 50 gives 256 normally,
-                // and 256*3-50 = 718 on a crit.
-                weaponBonus = weaponBonus * 3 - dDef;
+                // weaponBonus already has dDef subtracted, so the crit only triples it. For
+                // example, kAtk 100 with Bow and dDef 50 gives 256 normally, and 256*3 = 768 on a
+                // crit.
+                weaponBonus = weaponBonus * 3;
                 dHP -= weaponBonus;
                 txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + weaponBonus + " damage.";
                 txtReaction.text = "Caco Demon's HP is " + dHP;
@@ -275,8 +282,8 @@ public class FIGHT6 : MonoBehaviour
     }
 
     /// <summary>
-    /// The result is kAtk plus a flat weapon bonus minus dDef, with no floor. An unmatched weapon
-    /// name adds nothing.
+    /// The result is kAtk plus a flat weapon bonus minus dDef, at least 0. An unmatched weapon name
+    /// adds nothing.
     /// </summary>
     int CalculateWeaponDamage()
     {
@@ -295,7 +302,7 @@ public class FIGHT6 : MonoBehaviour
                 break;
         }
 
-        return weaponBonus - dDef;
+        return Mathf.Max(weaponBonus - dDef, 0);
     }
 
     bool CanUseMagic()
@@ -338,8 +345,8 @@ public class FIGHT6 : MonoBehaviour
                 int randomAction = Random.Range(1, 101);
                 if (randomAction <= 50) // 50% chance for normal attack
                 {
-                    int attackDamage = dAtk;
-                    // Pedro takes twice dAtk.
+                    int attackDamage = Mathf.Max(dAtk - kDef, 0);
+                    // Pedro takes two hits of dAtk, each less his defense.
                     kHP -= attackDamage * 2;
                     txtAction.text = "Caco Demon's consecutively attacks Pedro with its claws, dealing " + attackDamage * 2 + " damage.";
                     txtReaction.text = "Pedro's Current HP is " + kHP;
@@ -409,7 +416,11 @@ public class FIGHT6 : MonoBehaviour
     {
         btnAction.interactable = interactable;
         btnHpPotion.interactable = interactable;
+        btnMpPotion.interactable = interactable;
         btnAtkPotion.interactable = interactable;
+        btnFireMagic.interactable = interactable;
+        btnGrassMagic.interactable = interactable;
+        btnWaterMagic.interactable = interactable;
         // The special button needs more than 5 turns to be interactable, but UseSpecialSkill
         // itself still requires more than 10.
         btnSpecialSkill.interactable = interactable && !specialSkillUsed && turnCount > 5;

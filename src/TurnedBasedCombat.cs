@@ -204,9 +204,13 @@ public class TurnedBasedCombat : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSmokeBomb.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         if (turnCount <= 10)
         {
@@ -227,9 +231,13 @@ public class TurnedBasedCombat : MonoBehaviour
         turnCount++;
         btnAction.interactable = false;
         btnHpPotion.interactable = false;
+        btnMpPotion.interactable = false;
         btnAtkPotion.interactable = false;
         btnSmokeBomb.interactable = false;
         btnSpecialSkill.interactable = false;
+        btnFireMagic.interactable = false;
+        btnGrassMagic.interactable = false;
+        btnWaterMagic.interactable = false;
 
         // Hits when the roll is above dDodge. A dDodge of 20 gives 79 hits in 99 rolls.
         int rndKDodge = Random.Range(1, 100);
@@ -249,10 +257,9 @@ public class TurnedBasedCombat : MonoBehaviour
             }
             else
             {
-                // damage already had dDef subtracted, so defense counts four times in all.
-                // Example: kAtk 50, Sword and dDef 30 give 120 on a normal hit and 120 * 3 - 30 =
-                // 330 on a crit.
-                damage = damage * 3 - dDef;
+                // damage already had dDef subtracted. Example: kAtk 50, Sword and dDef 30 give 120
+                // on a normal hit and 120 * 3 = 360 on a crit.
+                damage = damage * 3;
                 dHP -= damage;
                 txtAction.text = "Ice King uses a special skill with " + currentWeapon + " dealing " + damage.ToString() + " damage.";
                 txtReaction.text = "Lich King's HP is " + dHP.ToString();
@@ -280,7 +287,8 @@ public class TurnedBasedCombat : MonoBehaviour
     }
 
     /// <summary>
-    /// Attack plus weapon bonus, minus enemy defense. An unknown weapon name adds no bonus.
+    /// Attack plus weapon bonus, minus enemy defense, and never below 0. An unknown weapon name adds
+    /// no bonus.
     /// Example: kAtk 50, Spear and dDef 30 give 130.
     /// </summary>
     private int CalculateWeaponDamage()
@@ -300,7 +308,7 @@ public class TurnedBasedCombat : MonoBehaviour
                 break;
         }
 
-        return damage - dDef;
+        return Mathf.Max(damage - dDef, 0);
     }
 
     /// <summary>
@@ -321,8 +329,8 @@ public class TurnedBasedCombat : MonoBehaviour
                 // of HP or defense.
                 if (dRndSkill > dSkill)
                 {
-                    // Water magic's +100 defense lowers every later normal hit.
-                    int damage = dAtk - kDef;
+                    // Water magic's +100 defense lowers every later normal hit, down to 0.
+                    int damage = Mathf.Max(dAtk - kDef, 0);
                     kHP -= damage;
                     txtAction.text = "Lich King casts a normal spell dealing " + damage.ToString() + " damage.";
                     txtReaction.text = "Ice King's Current HP is " + kHP.ToString();
@@ -374,8 +382,12 @@ public class TurnedBasedCombat : MonoBehaviour
     {
         btnAction.interactable = interactable;
         btnHpPotion.interactable = interactable;
+        btnMpPotion.interactable = interactable;
         btnAtkPotion.interactable = interactable;
         btnSmokeBomb.interactable = interactable;
+        btnFireMagic.interactable = interactable;
+        btnGrassMagic.interactable = interactable;
+        btnWaterMagic.interactable = interactable;
         // The button also needs more than 5 turns here, while UseSpecialSkill itself acts only
         // after 10.
         btnSpecialSkill.interactable = interactable && !specialSkillUsed && turnCount > 5;

@@ -20,9 +20,12 @@ public class FightTests
         SetStats(fight, ("dHP", 1), ("dDodge", 0));
         Play("click btnAction");
         Assert.False(On("btnAction"));
+        Assert.False(On("btnFireMagic"));
+        Assert.False(On("btnMpPotion"));
         Play("wait " + delay);
         Assert.Equal(enemy + " is defeated.", Text("txtAction"));
         Assert.False(On("btnAction"));
+        Assert.False(On("btnGrassMagic"));
         Play("click btnNextScene");
         Assert.Equal(next, Scene);
     }
@@ -40,10 +43,10 @@ public class FightTests
         Assert.Equal(4880 - 130, fight.dHP);
         fight.kCrit = 99;
         Play("wait 2.1", "click btnAction");
-        Assert.Equal(4750 - (130 * 3 - 30), fight.dHP);
+        Assert.Equal(4750 - 130 * 3, fight.dHP);
         fight.dDodge = 99;
         Play("wait 2.1", "click btnAction");
-        Assert.Equal(4390, fight.dHP);
+        Assert.Equal(4360, fight.dHP);
         Assert.Equal("Ice King misses his attack.", Text("txtAction"));
     }
 
@@ -105,8 +108,7 @@ public class FightTests
         Host.Start("TurnedBasedCombat");
         var fight = Find<TurnedBasedCombat>("TurnedBasedCombat");
         (fight.kDodge, fight.dHP) = (99, 1500);
-        for (int turn = 0; turn < 10; turn++) Play("click btnFireMagic");
-        Play("wait 2.1");
+        for (int turn = 0; turn < 10; turn++) Play("click btnFireMagic", "wait 2.1");
         Assert.Null(GameObject.Find("btnSpecialSkill"));
         Play("click btnFireMagic", "wait 2.1", "click btnSpecialSkill");
         Assert.Equal(500, fight.dHP);
@@ -115,22 +117,29 @@ public class FightTests
         Assert.Equal("Lich King's misses his attack.", Text("txtAction"));
         Assert.True(On("btnAction"));
         Assert.True(On("btnHpPotion"));
+        Assert.True(On("btnWaterMagic"));
         Play("click btnSpecialSkill", "wait 2.1");
         Assert.Equal(500, fight.dHP);
     }
 
-    [Fact]
-    public void The_finishing_move_leaves_the_hero_at_1_HP_and_a_kill_with_it_shows_Next()
+    [Theory]
+    [InlineData("TurnedBasedCombat", "2.1", "Lich King", 1000, 800)]
+    [InlineData("FIGHT1", "5.1", "Big Black Dude", 1000, 600)]
+    [InlineData("FIGHT2", "5.1", "Hitman ", 1000, 600)]
+    [InlineData("FIGHT3", "2.1", "Harpy", 1000, 1)]
+    [InlineData("FIGHT4", "2.1", "Dragonoid", 2000, 1)]
+    [InlineData("FIGHT5", "5.1", "Boarman", 1000, 600)]
+    [InlineData("FIGHT6", "2.1", "Caco Demon's", 1000, 1)]
+    public void A_kill_with_the_special_skill_is_answered_with_the_win(string fight, string delay, string enemy, int power, int hp)
     {
-        Host.Start("FIGHT4");
-        var fight = Find<FIGHT4>("FIGHT4");
-        (fight.kMP, fight.kDodge) = (0, 99);
-        for (int turn = 0; turn < 11; turn++) Play("click btnFireMagic");
-        Play("wait 2.1", "click btnSpecialSkill");
-        Assert.Equal(1, fight.kHP);
-        Assert.Equal(0, fight.dHP);
-        Play("wait 2.1");
-        Assert.Equal("Dragonoid is defeated.", Text("txtAction"));
+        Host.Start(fight);
+        SetStats(fight, ("kMP", 0), ("kDodge", 100), ("dHP", power));
+        for (int turn = 0; turn < 11; turn++) Play("click btnFireMagic", "wait " + delay);
+        Play("click btnSpecialSkill");
+        Assert.Equal(hp, Stat(fight, "kHP"));
+        Assert.Equal(0, Stat(fight, "dHP"));
+        Play("wait " + delay);
+        Assert.Equal(enemy + " is defeated.", Text("txtAction"));
         Assert.True(GameObject.Find("btnNextScene") != null);
     }
 
@@ -167,6 +176,7 @@ public class FightTests
         Assert.Equal(0, fight.kHP);
         Assert.False(On("btnAction"));
         Assert.False(On("btnHpPotion"));
+        Assert.False(On("btnGrassMagic"));
         Assert.Null(GameObject.Find("btnNextScene"));
         Play("click btnTryAgain");
         var again = Find<TurnedBasedCombat>("TurnedBasedCombat");
@@ -175,6 +185,27 @@ public class FightTests
         Assert.Equal("HP: 800", Text("txtKnightHP"));
         Assert.True(On("btnAction"));
         Assert.Null(GameObject.Find("btnTryAgain"));
+    }
+
+    [Theory]
+    [InlineData("TurnedBasedCombat", "2.1")]
+    [InlineData("FIGHT1", "5.1")]
+    [InlineData("FIGHT2", "5.1")]
+    [InlineData("FIGHT5", "5.1")]
+    public void Defense_above_the_enemys_attack_stops_its_hits_at_0(string fight, string delay)
+    {
+        Host.Start(fight);
+        SetStats(fight, ("kMP", 0), ("kDodge", 0), ("kDef", 1000), ("dSkill", 0));
+        int hp = Stat(fight, "kHP");
+        Play("click btnFireMagic", "wait " + delay);
+        Assert.Contains("dealing 0 damage", Text("txtAction"));
+        Assert.Equal(hp, Stat(fight, "kHP"));
+        if (fight == "TurnedBasedCombat") return;
+        SetStats(fight, ("dSkill", 99));
+        Rolls(100, hit => true, move => move > 69);
+        Play("click btnFireMagic", "wait " + delay);
+        Assert.Contains("critical 0 damage", Text("txtAction"));
+        Assert.Equal(hp, Stat(fight, "kHP"));
     }
 
     [Theory]
@@ -197,11 +228,11 @@ public class FightTests
     [InlineData("FIGHT3", 400)]
     [InlineData("FIGHT4", 500)]
     [InlineData("FIGHT6", 400)]
-    public void The_enemy_claws_for_twice_its_attack_casts_while_it_has_MP_and_else_leaves_the_hero_1_HP(string fight, int magic)
+    public void The_enemy_claws_twice_through_the_heros_defense_casts_while_it_has_MP_and_else_leaves_the_hero_1_HP(string fight, int magic)
     {
         Host.Start(fight);
         SetStats(fight, ("kMP", 0), ("kDodge", 0), ("kHP", 5000));
-        int attack = Stat(fight, "dAtk"), mp = Stat(fight, "dMP");
+        int attack = Stat(fight, "dAtk") - Stat(fight, "kDef"), mp = Stat(fight, "dMP");
         Rolls(101, hit => true, move => move <= 50);
         Play("click btnFireMagic", "wait 2.1");
         Assert.Equal(5000 - 2 * attack, Stat(fight, "kHP"));
