@@ -136,8 +136,7 @@ public class FIGHT1 : MonoBehaviour
             txtReaction.text = "Pedro's MP is " + kMP.ToString();
         }
 
-        // SkipTurn disables the same buttons again; this call also recomputes the special-skill
-        // state.
+        // SkipTurn disables the same buttons again.
         UpdateButtonsInteractable(false);
         UpdateHPIndicators();
         UpdateMPIndicators();
@@ -220,14 +219,7 @@ public class FIGHT1 : MonoBehaviour
         // Turns are counted before the threshold checks below, so the 11th action is the first to
         // reveal the special skill.
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         if (turnCount <= 10)
         {
@@ -247,14 +239,7 @@ public class FIGHT1 : MonoBehaviour
     {
         // Counting happens first, so the turn text shows the number of the turn just taken.
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         // Calculate damage based on selected weapon
         if (Random.Range(1, 100) > dDodge)

@@ -200,14 +200,7 @@ public class FIGHT2 : MonoBehaviour
     void SkipTurn()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         if (turnCount <= 10)
         {
@@ -226,14 +219,7 @@ public class FIGHT2 : MonoBehaviour
     public void BtnKnightAction()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         // Calculate damage based on selected weapon
         if (Random.Range(1, 100) > dDodge)

@@ -195,14 +195,7 @@ public class FIGHT3 : MonoBehaviour
     private void SkipTurn()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
         // After turn 10 the turn text stops updating and only reveals the finishing move button.
         if (turnCount <= 10)
         {
@@ -223,14 +216,7 @@ public class FIGHT3 : MonoBehaviour
      public void BtnKnightAction()
      {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
         txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
 
         // Dodge roll: Random.Range(1, 100) gives 1 to 99, so dDodge 20 lets about 79 of 99 rolls

@@ -186,14 +186,7 @@ public class FIGHT4 : MonoBehaviour
     private void SkipTurn()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
         // After turn 10 the turn label freezes and the finishing move button is shown instead.
         if (turnCount <= 10)
         {
@@ -213,14 +206,7 @@ public class FIGHT4 : MonoBehaviour
      public void BtnKnightAction()
      {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
         txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
 
         // Hit roll of 1 to 99 against dDodge. For example, dDodge 30 gives 69 hits in 99.

@@ -192,14 +192,7 @@ public class FIGHT5 : MonoBehaviour
     void SkipTurn()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
 
         if (turnCount <= 10)
@@ -217,14 +210,7 @@ public class FIGHT5 : MonoBehaviour
     public void BtnKnightAction()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         if (Random.Range(1, 100) > dDodge)
         {

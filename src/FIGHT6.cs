@@ -199,14 +199,7 @@ public class FIGHT6 : MonoBehaviour
     void SkipTurn()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         // Turns 1 to 10 only update the counter text. From turn 11 on, the special button is
         // revealed until it has been used.
@@ -229,14 +222,7 @@ public class FIGHT6 : MonoBehaviour
     public void BtnKnightAction()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         txtTurns.text = "Pedro's energy is piling up....Turns taken: " + turnCount;
 

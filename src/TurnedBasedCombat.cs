@@ -202,15 +202,7 @@ public class TurnedBasedCombat : MonoBehaviour
     private void SkipTurn()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSmokeBomb.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         if (turnCount <= 10)
         {
@@ -229,15 +221,7 @@ public class TurnedBasedCombat : MonoBehaviour
     public void BtnKnightAction()
     {
         turnCount++;
-        btnAction.interactable = false;
-        btnHpPotion.interactable = false;
-        btnMpPotion.interactable = false;
-        btnAtkPotion.interactable = false;
-        btnSmokeBomb.interactable = false;
-        btnSpecialSkill.interactable = false;
-        btnFireMagic.interactable = false;
-        btnGrassMagic.interactable = false;
-        btnWaterMagic.interactable = false;
+        UpdateButtonsInteractable(false);
 
         // Hits when the roll is above dDodge. A dDodge of 20 gives 79 hits in 99 rolls.
         int rndKDodge = Random.Range(1, 100);
