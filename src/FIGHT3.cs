@@ -253,7 +253,7 @@ public class FIGHT3 : MonoBehaviour
             txtAction.text = "Pedro misses his attack.";
             txtReaction.text = "Harpy's HP is " + dHP;
         }
-        if (turnCount > 10 && turnCount > 10 && !specialSkillUsed)
+        if (turnCount > 10 && !specialSkillUsed)
         {
             btnSpecialSkill.gameObject.SetActive(true);
         }

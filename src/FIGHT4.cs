@@ -240,7 +240,7 @@ public class FIGHT4 : MonoBehaviour
             txtAction.text = "Pedro misses his attack.";
             txtReaction.text = "Dragonoid HP is " + dHP;
         }
-        if (turnCount > 10 && turnCount > 10 && !specialSkillUsed)
+        if (turnCount > 10 && !specialSkillUsed)
         {
             btnSpecialSkill.gameObject.SetActive(true);
         }

@@ -258,7 +258,7 @@ public class FIGHT6 : MonoBehaviour
             txtReaction.text = "Caco Demon's HP is " + dHP;
         }
 
-        if (turnCount > 10 && turnCount > 10 && !specialSkillUsed)
+        if (turnCount > 10 && !specialSkillUsed)
         {
             btnSpecialSkill.gameObject.SetActive(true);
         }
