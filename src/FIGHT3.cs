@@ -223,11 +223,11 @@ public class FIGHT3 : MonoBehaviour
         // hit, and dDodge 99 or more always misses.
         if (Random.Range(1, 100) > dDodge)
         {
-            int ActualCr = Random.Range(1, 100);
+            int critChance = Random.Range(1, 100);
             int weaponDamage = CalculateWeaponDamage();
             // A critical happens when the roll is at or below kCrit. For example, kCrit 10 gives
             // criticals on rolls 1 to 10.
-            if (ActualCr > kCrit)
+            if (critChance > kCrit)
             {
                 dHP -= weaponDamage;
 

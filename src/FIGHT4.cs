@@ -212,9 +212,9 @@ public class FIGHT4 : MonoBehaviour
         // Hit roll of 1 to 99 against dDodge. For example, dDodge 30 gives 69 hits in 99.
         if (Random.Range(1, 100) > dDodge)
         {
-            int ActualCr = Random.Range(1, 100);
+            int critChance = Random.Range(1, 100);
             int weaponDamage = CalculateWeaponDamage();
-            if (ActualCr > kCrit)
+            if (critChance > kCrit)
             {
                 dHP -= weaponDamage;
 

@@ -214,22 +214,22 @@ public class FIGHT5 : MonoBehaviour
 
         if (Random.Range(1, 100) > dDodge)
         {
-            int d = Random.Range(1, 100);
-            int weaponBonus = CalculateWeaponDamage();
+            int critChance = Random.Range(1, 100);
+            int damage = CalculateWeaponDamage();
 
-            if (d > kCrit)
+            if (critChance > kCrit)
             {
-                dHP -= weaponBonus;
-                txtAction.text = "Pedro attacks with " + currentWeapon + " dealing " + weaponBonus + " damage.";
+                dHP -= damage;
+                txtAction.text = "Pedro attacks with " + currentWeapon + " dealing " + damage + " damage.";
                 txtReaction.text = "Boarman Current HP is " + dHP;
             }
             else
             {
                 // Triples a value that already had dDef removed. For example, kAtk 100 with Spear
                 // and dDef 20 gives 134, and the crit gives 134*3 = 402.
-                weaponBonus = weaponBonus * 3;
-                dHP -= weaponBonus;
-                txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + weaponBonus + " damage.";
+                damage = damage * 3;
+                dHP -= damage;
+                txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + damage + " damage.";
                 txtReaction.text = "Boarman HP is " + dHP;
             }
         }
@@ -258,22 +258,22 @@ public class FIGHT5 : MonoBehaviour
     /// </summary>
     int CalculateWeaponDamage()
     {
-        int weaponBonus = kAtk;
+        int damage = kAtk;
 
         switch (currentWeapon)
         {
             case "Bow":
-                weaponBonus += 53;
+                damage += 53;
                 break;
             case "Spear":
-                weaponBonus += 54;
+                damage += 54;
                 break;
             case "Excalibur":
-                weaponBonus += 800;
+                damage += 800;
                 break;
         }
 
-        return Mathf.Max(weaponBonus - dDef, 0);
+        return Mathf.Max(damage - dDef, 0);
     }
     void DragonAction()
     {
@@ -291,12 +291,12 @@ public class FIGHT5 : MonoBehaviour
             {
                 if (Random.Range(1, 100) > kDodge)
                 {
-                    int d = Random.Range(1, 100);
+                    int randomEnemyMove = Random.Range(1, 100);
 
                     // The roll is 1 to 99. Above dSkill is a basic hit, from dSkill-29 up to
                     // dSkill is triple damage, and anything lower is an instant kill. With dSkill
                     // 40, that gives 41-99 basic, 11-40 triple and 1-10 kill.
-                    if (d > dSkill)
+                    if (randomEnemyMove > dSkill)
                     {
                         // Once kDef exceeds dAtk, for example after Water magic adds 100, dmg is 0.
                         int dmg = Mathf.Max(dAtk - kDef, 0);
@@ -304,7 +304,7 @@ public class FIGHT5 : MonoBehaviour
                         txtAction.text = "Boarman uses his basic attack dealing " + dmg + " damage.";
                         txtReaction.text = "Pedro's Current HP is " + kHP;
                     }
-                    else if (d > dSkill - 30)
+                    else if (randomEnemyMove > dSkill - 30)
                     {
                         int dmg = Mathf.Max(dAtk - kDef, 0);
                         kHP -= dmg * 3;

@@ -230,25 +230,25 @@ public class FIGHT6 : MonoBehaviour
         // when it beats dDodge.
         if (Random.Range(1, 100) > dDodge)
         {
-            int d = Random.Range(1, 100);
-            int weaponBonus = CalculateWeaponDamage();
+            int critChance = Random.Range(1, 100);
+            int damage = CalculateWeaponDamage();
 
             // A roll at or below kCrit is a crit, so a higher kCrit means more crits.
-            if (d > kCrit)
+            if (critChance > kCrit)
             {
-                dHP -= weaponBonus;
-                txtAction.text = "Pedro attacks with " + currentWeapon + " dealing " + weaponBonus + " damage.";
+                dHP -= damage;
+                txtAction.text = "Pedro attacks with " + currentWeapon + " dealing " + damage + " damage.";
                 txtReaction.text = "Caco Demon's Current HP is " + dHP;
                 txtTurns.text = "Pedro's energy is piling up..Turns taken: " + turnCount;
             }
             else
             {
-                // weaponBonus already has dDef subtracted, so the crit only triples it. For
+                // damage already has dDef subtracted, so the crit only triples it. For
                 // example, kAtk 100 with Bow and dDef 50 gives 256 normally, and 256*3 = 768 on a
                 // crit.
-                weaponBonus = weaponBonus * 3;
-                dHP -= weaponBonus;
-                txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + weaponBonus + " damage.";
+                damage = damage * 3;
+                dHP -= damage;
+                txtAction.text = "Pedro uses a special skill with " + currentWeapon + " dealing " + damage + " damage.";
                 txtReaction.text = "Caco Demon's HP is " + dHP;
             }
         }
@@ -273,22 +273,22 @@ public class FIGHT6 : MonoBehaviour
     /// </summary>
     int CalculateWeaponDamage()
     {
-        int weaponBonus = kAtk;
+        int damage = kAtk;
 
         switch (currentWeapon)
         {
             case "Bow":
-                weaponBonus += 206;
+                damage += 206;
                 break;
             case "Spear":
-                weaponBonus += 205;
+                damage += 205;
                 break;
             case "Excalibur":
-                weaponBonus += 500;
+                damage += 500;
                 break;
         }
 
-        return Mathf.Max(weaponBonus - dDef, 0);
+        return Mathf.Max(damage - dDef, 0);
     }
 
     bool CanUseMagic()

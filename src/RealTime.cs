@@ -73,11 +73,11 @@ public class RealTime : MonoBehaviour
         // Disable the action button during Knight's turn
         btnAction.interactable = false;
 
-        int d = Random.Range(1, 100);
-        if (d > dDodge)
+        int roll = Random.Range(1, 100);
+        if (roll > dDodge)
         {
-            d = Random.Range(1, 100);
-            if (d > kCrit)
+            roll = Random.Range(1, 100);
+            if (roll > kCrit)
             {
                 int dmg = kAtk - dDef;
                 // Damage is floored at 0 here, but the message prints the unfloored dmg, which can
@@ -119,13 +119,13 @@ public class RealTime : MonoBehaviour
         // overlapping attacks.
         canDragonAct = false;
 
-        int d = Random.Range(1, 100);
-        if (d > kDodge)
+        int roll = Random.Range(1, 100);
+        if (roll > kDodge)
         {
-            d = Random.Range(1, 100);
+            roll = Random.Range(1, 100);
             // A roll of 1 to dSkill triggers the instant kill. With dSkill 5, that is 5 of the 99
             // possible rolls.
-            if (d > dSkill)
+            if (roll > dSkill)
             {
                 int dmg = dAtk - kDef;
                 kHP -= Mathf.Max(dmg, 0);

@@ -224,9 +224,9 @@ public class TurnedBasedCombat : MonoBehaviour
         UpdateButtonsInteractable(false);
 
         // Hits when the roll is above dDodge. A dDodge of 20 gives 79 hits in 99 rolls.
-        int rndKDodge = Random.Range(1, 100);
+        int dragonDodge = Random.Range(1, 100);
 
-        if (rndKDodge > dDodge)
+        if (dragonDodge > dDodge)
         {
             int kRndCrit = Random.Range(1, 100);
             int damage = CalculateWeaponDamage();
