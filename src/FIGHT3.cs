@@ -199,7 +199,7 @@ public class FIGHT3 : MonoBehaviour
         // After turn 10 the turn text stops updating and only reveals the finishing move button.
         if (turnCount <= 10)
         {
-            txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
+            txtTurns.text = "Pedro's energy is piling up....Turns taken: " + turnCount;
         }
             else if (turnCount > 10 && !specialSkillUsed)
         {
@@ -217,7 +217,7 @@ public class FIGHT3 : MonoBehaviour
      {
         turnCount++;
         UpdateButtonsInteractable(false);
-        txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
+        txtTurns.text = "Pedro's energy is piling up....Turns taken: " + turnCount;
 
         // Dodge roll: Random.Range(1, 100) gives 1 to 99, so dDodge 20 lets about 79 of 99 rolls
         // hit, and dDodge 99 or more always misses.
@@ -234,7 +234,7 @@ public class FIGHT3 : MonoBehaviour
                 txtAction.text = "Pedro attacks with " + currentWeapon + " dealing " + weaponDamage + " damage.";
                 txtReaction.text = "Harpy's Current HP is " + dHP;
 
-                txtTurns.text = "Pedro's energy is piling up.." + "Turns taken: " + turnCount;
+                txtTurns.text = "Pedro's energy is piling up..Turns taken: " + turnCount;
             }
 
 

@@ -190,7 +190,7 @@ public class FIGHT4 : MonoBehaviour
         // After turn 10 the turn label freezes and the finishing move button is shown instead.
         if (turnCount <= 10)
         {
-            txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
+            txtTurns.text = "Pedro's energy is piling up....Turns taken: " + turnCount;
         }
             else if (turnCount > 10 && !specialSkillUsed)
         {
@@ -207,7 +207,7 @@ public class FIGHT4 : MonoBehaviour
      {
         turnCount++;
         UpdateButtonsInteractable(false);
-        txtTurns.text = "Pedro's energy is piling up...." + "Turns taken: " + turnCount;
+        txtTurns.text = "Pedro's energy is piling up....Turns taken: " + turnCount;
 
         // Hit roll of 1 to 99 against dDodge. For example, dDodge 30 gives 69 hits in 99.
         if (Random.Range(1, 100) > dDodge)
@@ -221,7 +221,7 @@ public class FIGHT4 : MonoBehaviour
                 txtAction.text = "Pedro attacks with " + currentWeapon + " dealing " + weaponDamage + " damage.";
                 txtReaction.text = "Dragonoid Current HP is " + dHP;
 
-                txtTurns.text = "Pedro's energy is piling up.." + "Turns taken: " + turnCount;
+                txtTurns.text = "Pedro's energy is piling up..Turns taken: " + turnCount;
             }
 
 

@@ -375,11 +375,11 @@ public class FIGHT5 : MonoBehaviour
 
     void ReloadScene()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
     void LoadNextScene()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Forest_ORC_DEFEAT");
+        SceneManager.LoadScene("Forest_ORC_DEFEAT");
     }
 }

@@ -428,11 +428,11 @@ public class FIGHT6 : MonoBehaviour
 
     void ReloadScene()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
     void LoadNextScene()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Cave_CACODEATH");
+        SceneManager.LoadScene("Cave_CACODEATH");
     }
 }
